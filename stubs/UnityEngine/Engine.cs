@@ -51,7 +51,7 @@ namespace UnityEngine
         public static void Load(string scene)
         {
             pending = null;
-            objects.Where(o => !Kept(o)).ToList().ForEach(o => o.doomed = true);
+            objects.Where(o => !Up(o, g => g.kept)).ToList().ForEach(o => o.doomed = true);
             Sweep();
             SceneManager.active = new Scene { name = scene };
             builder(scene);
@@ -74,12 +74,11 @@ namespace UnityEngine
             Application.Reset();
         }
 
-        private static bool Kept(GameObject o) => o.kept || (o.transform.parent != null && Kept(o.transform.parent.gameObject));
-        private static bool Doomed(GameObject o) => o.doomed || (o.transform.parent != null && Doomed(o.transform.parent.gameObject));
+        private static bool Up(GameObject o, Func<GameObject, bool> test) => test(o) || (o.transform.parent != null && Up(o.transform.parent.gameObject, test));
 
         private static void Sweep()
         {
-            foreach (var o in objects.Where(Doomed).ToList())
+            foreach (var o in objects.Where(o => Up(o, g => g.doomed)).ToList())
             {
                 objects.Remove(o);
                 o.destroyed = o.transform.destroyed = true;
@@ -88,7 +87,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => !c.owner);
         }
 
-        private static List<Component> Live() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
+        private static Component[] Live() => Object.FindObjectsOfType<Component>();
 
         private static void Awaken(bool start)
         {

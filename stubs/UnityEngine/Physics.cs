@@ -45,8 +45,7 @@ namespace UnityEngine
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) =>
             Boxes().FirstOrDefault(b => (layerMask & 1 << b.gameObject.layer) != 0 && Distance(b, point) <= radius);
 
-        private static List<BoxCollider2D> Boxes() =>
-            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<BoxCollider2D>().ToList();
+        private static BoxCollider2D[] Boxes() => Object.FindObjectsOfType<BoxCollider2D>();
 
         private static float Distance(BoxCollider2D b, Vector2 p) =>
             Vector2.Distance(p, new Vector2(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y)));
@@ -58,7 +57,7 @@ namespace UnityEngine
         {
             float dt = Time.deltaTime;
             var boxes = Boxes();
-            foreach (var rb in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(r => r != null).ToList())
+            foreach (var rb in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 if (rb.constraints == RigidbodyConstraints2D.FreezeAll)
                 {
