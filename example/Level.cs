@@ -76,8 +76,9 @@ public static class Level
 
         var trigger = Box("Camera Trigger", 20, 2, 1, 6);
         trigger.GetComponent<BoxCollider2D>().isTrigger = true;
-        trigger.AddComponent<CameraTrigger>().destinationX = 27;
-        trigger.GetComponent<CameraTrigger>().destinationY = 2;
+        var cameraTrigger = trigger.AddComponent<CameraTrigger>();
+        cameraTrigger.destinationX = 27;
+        cameraTrigger.destinationY = 2;
 
         var wraith = Foe<Wraith>("Wraith", 0, 0, explosion, null, Box("Wraith Mover", 28, 0.5f, 0, 0).transform);
         wraith.GetComponent<Rigidbody2D>().gravityScale = 0;
