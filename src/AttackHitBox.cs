@@ -15,7 +15,6 @@ public class AttackHitBox : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         GameObject collidedObject = collision.gameObject;
-        Collider2D collider = collision.otherCollider;
 
         if(collidedObject.tag == "Enemy")
         {
