@@ -18,14 +18,14 @@ public class AttackHitBox : MonoBehaviour
 
         if(collidedObject.tag == "Enemy")
         {
-            Enemy squid = collidedObject.GetComponent<Enemy>();
-            if (squid == null)
+            Enemy enemy = collidedObject.GetComponent<Enemy>();
+            if (enemy == null)
             {
                 // An object tagged Enemy without an Enemy component gets one added on first hit,
                 // so the call below never sees null.
-                squid = collidedObject.gameObject.AddComponent<Enemy>();
+                enemy = collidedObject.gameObject.AddComponent<Enemy>();
             }
-            squid.HitEnemy();
+            enemy.HitEnemy();
         }
 
         if (collidedObject.tag == "Loot")
