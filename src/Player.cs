@@ -241,16 +241,16 @@ public class Player : MonoBehaviour
         //Set hearts state
         for (int i = maxHealth; i > 0; i--)
         {
-            GameObject currentHealth;
-            currentHealth = GameObject.Find("Heart_" + (i - 1).ToString());
+            GameObject heart;
+            heart = GameObject.Find("Heart_" + (i - 1).ToString());
 
             if (health < i)
             {
-                currentHealth.GetComponent<Heart>().EmptyHeart();
+                heart.GetComponent<Heart>().EmptyHeart();
             }
             else
             {
-                currentHealth.GetComponent<Heart>().FillHeart();
+                heart.GetComponent<Heart>().FillHeart();
             }
 
         }
