@@ -24,6 +24,14 @@ public class Enemy : MonoBehaviour
         sr = GetComponent<SpriteRenderer>();
     }
 
+    private void FixedUpdate()
+    {
+        if (damageTimer > 0f)
+        {
+            damageTimer -= Time.deltaTime;
+        }
+    }
+
     public void FlipCharacter()
     {
         facingRight = !facingRight;
@@ -32,9 +40,7 @@ public class Enemy : MonoBehaviour
 
     public void HitEnemy()
     {
-        // Hits while damageTimer is above zero are ignored. Nothing in this class counts it down,
-        // so a subclass that does not lower it takes only the first hit whenever recoveryTime is
-        // positive.
+        // Hits while damageTimer is above zero are ignored; FixedUpdate counts it down.
         if (damageTimer <= 0f)
         {
             damageTimer = recoveryTime;

@@ -45,8 +45,7 @@ public class Wraith : Enemy
         //Damage Timer
         if (damageTimer > 0)
         {
-            // Unlike the base Enemy, this subclass counts the timer down, so it can take more than
-            // one hit.
+            // This FixedUpdate hides the base Enemy's, so it counts the timer down itself.
             damageTimer -= Time.deltaTime;
 
         }

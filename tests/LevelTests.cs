@@ -176,6 +176,10 @@ public class LevelTests
     {
         Play();
         var bat = Find<Bat>("Bat");
+        bat.health = 2;
+        bat.HitEnemy();
+        Engine.Step(26);
+        Assert.True(bat);
         bat.HitEnemy();
         Engine.Step();
         Assert.False(bat);
