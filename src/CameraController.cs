@@ -66,7 +66,7 @@ public class CameraController : MonoBehaviour
             float posX = 0;
             float posY = 0;
             //Panning X axis
-            if (Mathf.Abs(Mathf.Abs(transform.position.x) - Mathf.Abs(destinationX)) > 0.25)
+            if (Mathf.Abs(transform.position.x - destinationX) > 0.25)
             {
                 if (transform.position.x < destinationX) {
                     // panSpeed is a step per LateUpdate call, not per second, so the pan speed
@@ -86,7 +86,7 @@ public class CameraController : MonoBehaviour
                 isPanningX = false;
             }
             //Panning Y axis 
-            if (Mathf.Abs(Mathf.Abs(transform.position.y) - Mathf.Abs(destinationY)) > 0.25)
+            if (Mathf.Abs(transform.position.y - destinationY) > 0.25)
             {
                 if (transform.position.y < destinationY)
                 {

@@ -276,6 +276,10 @@ public class LevelTests
         camera.UnfreezeCamera();
         Engine.Step();
         Assert.Equal(7, camera.transform.position.x, 3);
+
+        camera.PanCamera(-3, 1);
+        Engine.Step(150);
+        Assert.InRange(camera.transform.position.x, -3.25f, -2.75f);
     }
 
     [Fact]
