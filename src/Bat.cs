@@ -31,7 +31,7 @@ public class Bat : Enemy
             animator.SetBool("Moving", true);
             // Faces the sprite the way it moves each frame of the leg; the flip happens once
             // because facingRight changes.
-            if (facingRight == true)
+            if (facingRight == false)
             {
                 FlipCharacter();
             }
@@ -40,7 +40,7 @@ public class Bat : Enemy
         {
             rb.velocity = new Vector2(-1 * moveSpeed, 0);
             animator.SetBool("Moving", true);
-            if (facingRight == false)
+            if (facingRight == true)
             {
                 FlipCharacter();
             }
