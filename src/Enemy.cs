@@ -62,8 +62,11 @@ public class Enemy : MonoBehaviour
         //Explosion 
         GameObject boom;
         // The explosion is spawned at the foe's position before the foe is destroyed.
-        boom = Instantiate(explosionGO);
-        boom.transform.position = transform.position;
+        if (explosionGO != null)
+        {
+            boom = Instantiate(explosionGO);
+            boom.transform.position = transform.position;
+        }
 
         DeathEffect();
 
