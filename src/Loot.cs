@@ -3,6 +3,7 @@ using UnityEngine;
 public class Loot : MonoBehaviour
 {
     public Rigidbody2D rb;
+    private bool isLooted;
     private void Awake()
     {
         LootMovement();
@@ -22,6 +23,12 @@ public class Loot : MonoBehaviour
 
     public void LootItem()
     {
+        if (isLooted)
+        {
+            return;
+        }
+        isLooted = true;
+
         Player player;
         // Requires an object named Player with a Player component in the scene.
         player = GameObject.Find("Player").GetComponent<Player>();
